@@ -1,0 +1,28 @@
+namespace Gendarme.Flash.Framework.SupportList
+{
+    public class MethodSignature : MemberSignature
+    {
+        public MethodSignature()
+        {
+        }
+
+        public MethodSignature(string signature) : base(signature)
+        {
+        }
+
+        public string LooseSignature
+        {
+            get
+            {
+                // Assumes the "Return Type::Name(args)" form; a signature without "::" or "("
+                // throws here.
+                int typeDefSeparator = Signature.IndexOf("::");
+                int top = Signature.IndexOf("(");
+                // Drops the return type's namespace: "System.Void A.B::M()" becomes "System.Void
+                // A.B::M()" with the "System." cut, giving "Void A.B::M()".
+                int typeSeparator = Signature.LastIndexOf(".", top);
+                return Signature.Substring(0, typeDefSeparator) + "::" + Signature.Substring(typeSeparator + 1);
+            }
+        }
+    }
+}
