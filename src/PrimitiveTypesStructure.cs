@@ -63,8 +63,8 @@ namespace Gendarme.Flash.Framework.SupportList
 
         public override int GetHashCode()
         {
-            // This hashes the list instance, so two equal instances can give different hash codes.
-            return _primitiveTypes != null ? _primitiveTypes.GetHashCode() : 0;
+            // Every instance is equal, so all share one hash code.
+            return typeof(PrimitiveTypesStructure).GetHashCode();
         }
 
         #endregion

@@ -90,8 +90,8 @@ namespace Gendarme.Flash.Framework.SupportList
 
         public override int GetHashCode()
         {
-            // This hashes the list instance, so equal structures can give different hash codes.
-            return (Types != null ? Types.GetHashCode() : 0);
+            // Built from the types in order, as Equals compares them.
+            return (Types != null ? Types.Aggregate(0, (result, t) => (result*397) ^ t.GetHashCode()) : 0);
         }
 
         #endregion

@@ -59,10 +59,10 @@ namespace Gendarme.Flash.Framework.SupportList
             unchecked
             {
                 int result = (Signature != null ? Signature.GetHashCode() : 0);
-                // 397 is an odd multiplier that spreads the bits; the lists add their instance
-                // hashes, not their contents.
-                result = (result*397) ^ (Fields != null ? Fields.GetHashCode() : 0);
-                result = (result*397) ^ (Methods != null ? Methods.GetHashCode() : 0);
+                // 397 is an odd multiplier that spreads the bits; the lists add their counts, so
+                // that equal signatures hash alike.
+                result = (result*397) ^ (Fields != null ? Fields.Count : 0);
+                result = (result*397) ^ (Methods != null ? Methods.Count : 0);
                 return result;
             }
         }
