@@ -18,8 +18,8 @@ namespace Gendarme.Flash.Framework.SupportList
                 // throws here.
                 int typeDefSeparator = Signature.IndexOf("::");
                 int top = Signature.IndexOf("(");
-                // Drops the return type's namespace: "System.Void A.B::M()" becomes "System.Void
-                // A.B::M()" with the "System." cut, giving "Void A.B::M()".
+                // Drops what precedes the method name's last dot, as an explicit interface member
+                // has it: "System.Void A.B::I.M()" becomes "System.Void A.B::M()".
                 int typeSeparator = Signature.LastIndexOf(".", top);
                 return Signature.Substring(0, typeDefSeparator) + "::" + Signature.Substring(typeSeparator + 1);
             }

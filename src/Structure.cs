@@ -37,8 +37,8 @@ namespace Gendarme.Flash.Framework.SupportList
             if (typeSignature.Methods.Any(m => CompareSignatures(m, methodDefinition)))
                 return true;
 
-            // Falls back to a match that ignores the return type's namespace, so text lists can
-            // name return types briefly.
+            // Falls back to the listed signature without an explicit interface's name, so a listed
+            // "R T::I.M()" also matches "R T::M()".
             return typeSignature.Methods.Any(m => LooseCompareSignatures(m, methodDefinition));
         }
 
