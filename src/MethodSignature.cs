@@ -19,8 +19,11 @@ namespace Gendarme.Flash.Framework.SupportList
                 int typeDefSeparator = Signature.IndexOf("::");
                 int top = Signature.IndexOf("(");
                 // Drops what precedes the method name's last dot, as an explicit interface member
-                // has it: "System.Void A.B::I.M()" becomes "System.Void A.B::M()".
+                // has it: "System.Void A.B::I.M()" becomes "System.Void A.B::M()". A name with no
+                // such dot, ".ctor" among them, is kept whole.
                 int typeSeparator = Signature.LastIndexOf(".", top);
+                if (typeSeparator <= typeDefSeparator + 2)
+                    typeSeparator = typeDefSeparator + 1;
                 return Signature.Substring(0, typeDefSeparator) + "::" + Signature.Substring(typeSeparator + 1);
             }
         }

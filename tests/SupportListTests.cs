@@ -108,6 +108,7 @@ namespace Gendarme.Flash.Framework.SupportList.Tests
             var list = StructureFactory.From(List).WhiteList();
 
             Assert.True(list.IsSupported(Method(Sample, "Dispose")));
+            Assert.Equal("System.Int32 Fixtures.Sample::Get()", new MethodSignature("System.Int32 Fixtures.Sample::Get()").LooseSignature);
         }
 
         [Fact]
