@@ -92,7 +92,8 @@ namespace Gendarme.Flash.Framework.SupportList
                 throw new ArgumentException("Invalid", "reader");
 
             //we just need the type name.
-            return text.Substring(0, text.IndexOf(' ')).Trim();
+            int end = text.IndexOfAny(new[] { ' ', '{' });
+            return (end < 0 ? text : text.Substring(0, end)).Trim();
         }
 
         #region Statics
