@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Mono.Cecil;
-using STextReader = System.IO.TextReader;
 
 namespace Gendarme.Flash.Framework.SupportList
 {
@@ -13,7 +12,7 @@ namespace Gendarme.Flash.Framework.SupportList
         public StructureFactory()
         { }
 
-        public static IStructure From(STextReader stream)
+        public static IStructure From(TextReader stream)
         {
             if (stream == null)
                 throw new ArgumentNullException("stream");

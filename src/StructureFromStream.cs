@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using STextReader = System.IO.TextReader;
 
 namespace Gendarme.Flash.Framework.SupportList
 {
@@ -13,9 +12,9 @@ namespace Gendarme.Flash.Framework.SupportList
     /// </summary>
     internal class StructureFromStream
     {
-        private readonly STextReader _stream;
+        private readonly TextReader _stream;
 
-        public StructureFromStream(STextReader stream)
+        public StructureFromStream(TextReader stream)
         {
             _stream = stream;
         }
@@ -60,7 +59,7 @@ namespace Gendarme.Flash.Framework.SupportList
             }
         }
 
-        private static IEnumerable<string> TrimmedLines(STextReader reader)
+        private static IEnumerable<string> TrimmedLines(TextReader reader)
         {
             while (true)
             {
@@ -84,7 +83,7 @@ namespace Gendarme.Flash.Framework.SupportList
             return signature.EndsWith(")");
         }
 
-        private static string TypeNameFrom(STextReader reader)
+        private static string TypeNameFrom(TextReader reader)
         {
             string text = reader.ReadLine();
 
@@ -98,7 +97,7 @@ namespace Gendarme.Flash.Framework.SupportList
 
         #region Statics
 
-        private static IEnumerable<string> TypeBlocks(STextReader input)
+        private static IEnumerable<string> TypeBlocks(TextReader input)
         {
             StringBuilder typeBlock = new StringBuilder();
 
